@@ -8,7 +8,7 @@ public class BasicRebinding : MonoBehaviour
 {
     public InputActionReference triggerAction;
 
-    void ChangeBinding()
+    public void ChangeBinding()
     {
         InputBinding binding = triggerAction.action.bindings[0];
         binding.overridePath = "<Keyboard>/#(g)";

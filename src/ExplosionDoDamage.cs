@@ -36,7 +36,7 @@ public class ExplosionDoDamage
     /// </summary>
     public bool SendDamage(Collider collider, float damage, bool debug)
     {
-        if((!collider.TryGetComponent<PlayerMovementInitial>(out var playerHealth) && !collider.TryGetComponent<ObjectHealth>(out var objHealth) && !collider.TryGetComponent<EnemyBehaviour>(out var enemyHealth)) ^ collider == null)
+        if(collider == null || (!collider.TryGetComponent<PlayerMovementInitial>(out var playerHealth) && !collider.TryGetComponent<ObjectHealth>(out var objHealth) && !collider.TryGetComponent<EnemyBehaviour>(out var enemyHealth)))
         {
             return false;
         }

@@ -40,13 +40,13 @@ public class ObjectiveReachObjectiveInTime : Objective
         }
         ObjectiveName = objname + status;
 
-        // Timer ticks only while active and unresolved; on success it stops, and the else branch
-        // then sets fail as well.
+        // Timer ticks only while active and unresolved; on success it stops, and only running out
+        // unreached sets fail.
         if (timer > 0 && isTimerRunning)
         {
             timer -= Time.deltaTime;
         }
-        else
+        else if (!success)
         {
             timer = 0;
             fail = true;
