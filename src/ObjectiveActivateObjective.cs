@@ -62,7 +62,7 @@ public class ObjectiveActivateObjective : Objective
         else
         {
             // Reached once the list is empty, including when it started empty.
-            success = succeedOnFinalInteract;
+            success = success || succeedOnFinalInteract;
             return;
         }
     }

@@ -180,4 +180,19 @@ public class ObjectiveTests : SceneTest
         Play(0.1f);
         Assert.True(objective.success);
     }
+
+    [Fact]
+    public void ActivateObjectiveWithoutSucceedOnFinalInteractKeepsProgressSetElsewhere()
+    {
+        var objective = Add<ObjectiveActivateObjective>("Activate");
+        EngineHost.Set(objective, "succeedOnFinalInteract", false);
+        var manager = Add<ObjectiveManager>("Objectives");
+        manager.objectives.AddRange(new Objective[] { objective, Add<Objective>("Next") });
+        Play(0.1f);
+        Assert.False(objective.success);
+
+        manager.ProgressToNextObjective();
+        EngineHost.Frame();
+        Assert.NotSame(objective, manager.GetCurrentObjective());
+    }
 }
