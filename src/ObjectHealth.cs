@@ -10,7 +10,7 @@ using UnityEngine.Events;
 /// </summary>
 public class ObjectHealth : MonoBehaviour
 {
-    [HeaderAttribute("Values")]
+    [Header("Values")]
     [SerializeField] private float health = 100f;
     [Tooltip("Time immediately after taking damage that obj is invincible to more damage")]
     [SerializeField] private float invincibilityTime = 0.05f;
