@@ -27,11 +27,11 @@ public class MenuButtonFunctions : MonoBehaviour
     /// </summary>
     public void OnPause()
     {
-        bool temp = pauseMenu.activeSelf;
+        bool wasPaused = pauseMenu.activeSelf;
 
-        pauseMenu.SetActive(!temp);
+        pauseMenu.SetActive(!wasPaused);
 
-        if (!temp)
+        if (!wasPaused)
         {
             Time.timeScale = 0f;
             Cursor.lockState = CursorLockMode.None;
@@ -51,9 +51,9 @@ public class MenuButtonFunctions : MonoBehaviour
         SceneManager.LoadSceneAsync(scene);
     }
 
-    public void LoadScene(string x)
+    public void LoadScene(string sceneName)
     {
-        SceneManager.LoadSceneAsync(x);
+        SceneManager.LoadSceneAsync(sceneName);
     }
 
     /// <summary>
