@@ -94,9 +94,9 @@ public class ItemDrops : MonoBehaviour
         if (droppedItem != Item.ItemType.None)
         {
             // Spawns at the object's horizontal position but at a fixed height of 1.
-            Vector3 v = new Vector3(gameObject.transform.position.x, 1f, gameObject.transform.position.z);
-            var i = Instantiate(item, v, gameObject.transform.rotation, itemDropPrefabManager.pickupParent.transform);
-            i.GetComponent<Item>().Initialize(droppedItem, value);
+            Vector3 spawnPosition = new Vector3(gameObject.transform.position.x, 1f, gameObject.transform.position.z);
+            var pickup = Instantiate(item, spawnPosition, gameObject.transform.rotation, itemDropPrefabManager.pickupParent.transform);
+            pickup.GetComponent<Item>().Initialize(droppedItem, value);
         }
     }
 }
