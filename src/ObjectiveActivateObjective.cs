@@ -67,7 +67,7 @@ public class ObjectiveActivateObjective : Objective
         }
     }
 
-    private void SetInteractible(bool b)
+    private void SetInteractible(bool ableToInteract)
     {
         if(objects.Count > 0)
         {
@@ -77,7 +77,7 @@ public class ObjectiveActivateObjective : Objective
                 {
                     continue;
                 }
-                objects[i].AbleToInteract = b;
+                objects[i].AbleToInteract = ableToInteract;
             }
         }
     }
